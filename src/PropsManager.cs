@@ -56,7 +56,7 @@ namespace LudumDare48 {
             int diamondSpawnLimit = UnityEngine.Random.Range(0, 10) > 7 ? 1 : 0;
 
             foreach (DiamondController diamond in _diamonds) {
-                if (diamond.BeenUsed() != true) {
+                if (diamond.BeenUsed() != true && diamondSpawn < diamondSpawnLimit) {
                     diamond.transform.parent = this.transform;
                     float posX = UnityEngine.Random.Range(-7, 7);
                     float posY = UnityEngine.Random.Range(shipPosY - 10, shipPosY - 200);
