@@ -34,7 +34,7 @@ namespace LudumDare48 {
                     bone.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 
                     // Marks the bone as in use so later calls skip it until it is recycled.
-                    bone.SetBeenUnused(true);
+                    bone.SetBeenUsed(true);
 
                     boneSpawn++;
                     if (boneSpawn >= boneSpawnLimit) {
@@ -45,7 +45,7 @@ namespace LudumDare48 {
                     // Used bones more than 200 units from the ship in either direction become free
                     // again.
                     if (Mathf.Abs(bone.transform.position.y - shipPosY) > 200) {
-                        bone.SetBeenUnused(false);
+                        bone.SetBeenUsed(false);
                     }
                 }
             }
@@ -65,7 +65,7 @@ namespace LudumDare48 {
                     float angle = UnityEngine.Random.Range(-30, 30);
                     diamond.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 
-                    diamond.SetBeenUnused(true);
+                    diamond.SetBeenUsed(true);
 
                     diamondSpawn++;
                     if (diamondSpawn >= diamondSpawnLimit) {
@@ -75,7 +75,7 @@ namespace LudumDare48 {
                 else {
                     // Same 200-unit recycle distance as the bones.
                     if (Mathf.Abs(diamond.transform.position.y - shipPosY) > 200) {
-                        diamond.SetBeenUnused(false);
+                        diamond.SetBeenUsed(false);
                     }
                 }
             }
