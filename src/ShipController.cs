@@ -177,9 +177,8 @@ namespace LudumDare48 {
             _diamonds++;
 
             if (_diamonds >= 10) {
-                // Limit is a literal 3, not _maxLifes. At that many lives gems keep adding up past
-                // 10 and are spent on the next hit.
-                if (_lifes < 3) {
+                // At full lives gems keep adding up past 10 and are spent on the next hit.
+                if (_lifes < _maxLifes) {
                     _lifes++;
 
                     _audioController.PlayNewLife();
