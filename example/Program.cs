@@ -98,10 +98,10 @@ public class Scene {
                 case "bone":
                 case "wall":
                     GameObject other = words[0] == "wall" ? _wall : Bones[Word(1)].gameObject;
-                    Ship.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other });
+                    if (Body.simulated) Ship.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other });
                     break;
                 case "gem":
-                    Diamonds[Word(1)].gameObject.SendMessage("OnTriggerEnter2D", Ship.GetComponent<Collider2D>());
+                    if (Body.simulated) Diamonds[Word(1)].gameObject.SendMessage("OnTriggerEnter2D", Ship.GetComponent<Collider2D>());
                     break;
                 case "new":
                     NewGame();

@@ -154,11 +154,12 @@ namespace LudumDare48 {
             _spriteRenderer.sprite = _spriteHealthStatus[_maxLifes - _lifes];
 
             if (_lifes == 0) {
-                // Control and flames turn off here, but physics stays on until the next game.
+                // Control, flames and physics turn off here until the next game.
                 OnDeath?.Invoke();
 
                 _diamonds = 0;
                 _canControl = false;
+                _rigidbody2D.simulated = false;
 
                 _goFireLeft.SetActive(false);
                 _goFireRight.SetActive(false);

@@ -41,6 +41,7 @@ public class GameTests {
         Assert.Contains("Damaged", _scene.Run("bone 0"));
         Assert.Contains("Broken", _scene.Run("bone 1"));
         Assert.Contains("Wreck gems 0 flames -", _scene.Run("bone 2"));
+        _scene.Run("bone 3");
         Assert.Equal(1, Count("game over"));
         Assert.Equal(2, Count("sound: Ouch"));
         Assert.Equal(3, Count("sound: CollisionBone"));
